@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO.IsolatedStorage;
 using System.Windows;
 using System.Windows.Controls;
@@ -38,7 +39,10 @@ namespace HeartBeatCheck
                 lblLastScoreValue.Text = "n/a";
             }
             // The sound is loaded once and its single instance is replayed for every beep.
-            metro[0] = SoundEffect.FromStream(TitleContainer.OpenStream("beep.wav"));
+            using (var beep = TitleContainer.OpenStream("beep.wav"))
+            {
+                metro[0] = SoundEffect.FromStream(beep);
+            }
             metroIns[0] = metro[0].CreateInstance();
         }
 
@@ -85,10 +89,17 @@ namespace HeartBeatCheck
                 {
                     if (edtBeats.Text.Contains(".") == true)
                         MessageBox.Show("You can't use the '.' character.");
+                    // Only digits, and no more beats than a pulse in an int can hold.
+                    else if (int.TryParse(edtBeats.Text, NumberStyles.None, CultureInfo.InvariantCulture, out int beats) == false || beats > int.MaxValue / 6)
+                        MessageBox.Show("You can only type the number of beats.");
                     else
                     {
-                        if (edtBeats.Text.Equals("0") == true)
+                        // 0 stands for no result, so it is not taken and the stored result stays.
+                        if (beats == 0)
+                        {
                             MessageBox.Show("Oh come on. You would be dead!");
+                            return;
+                        }
                         phase = 0;
                         btnStart.Content = "Start"; //zmien tekst na przycisku 
                         // The previous result moves into LastPulse only if this session already
@@ -99,7 +110,7 @@ namespace HeartBeatCheck
                         }
                         // The count covers ten seconds, so multiplying by 6 gives beats per
                         // minute. For example, 12 beats × 6 = 72.
-                        CurrentPulse = Convert.ToInt32(edtBeats.Text) * 6;
+                        CurrentPulse = beats * 6;
                         lblCurrentScoreValue.Text = Convert.ToString(CurrentPulse);
                         lblLastScoreValue.Text = Convert.ToString(LastPulse);
                         if (LastPulse == 0)

@@ -75,7 +75,7 @@ namespace HeartBeatCheck
         }
 
         [Fact]
-        public void Countdown_BeepsAtZeroAndAsks_ThenEntryChecksAndNonNumberStaysUnhandled()
+        public void Countdown_BeepsAtZeroAndAsks_ThenEntryChecks()
         {
             Launch("");
             var clock = Stopwatch.StartNew();
@@ -91,13 +91,11 @@ namespace HeartBeatCheck
             Assert.Contains("You have to type how many beats there were.", console.ToString());
             Enter("1.5");
             Assert.Contains("You can't use the '.' character.", console.ToString());
+            Enter("-5");
+            Enter("400000000");
+            Assert.Equal(2, console.ToString().Split("You can only type the number of beats.").Length - 1);
             Assert.Equal("Calculate", Shown("btnStart"));
-
-            ApplicationUnhandledExceptionEventArgs raised = null;
-            app.UnhandledException += (sender, e) => raised = e;
-            Assert.Throws<FormatException>(() => Enter("abc"));
-            Assert.IsType<FormatException>(raised.ExceptionObject);
-            Assert.False(raised.Handled);
+            Assert.Equal("n/a", Shown("lblCurrentScoreValue"));
         }
 
         [Fact]
@@ -121,7 +119,7 @@ namespace HeartBeatCheck
         }
 
         [Fact]
-        public void Calculate_ShowsBeatsTimesSix_LastPulseMovesOnlyToThisSessionsResult_ZeroIsTaken()
+        public void Calculate_ShowsBeatsTimesSix_LastPulseMovesOnlyToThisSessionsResult_ZeroIsNotTaken()
         {
             Launch("60");
             CountDown();
@@ -134,9 +132,9 @@ namespace HeartBeatCheck
             CountDown();
             Enter("0");
             Assert.Contains("Oh come on. You would be dead!", console.ToString());
-            Assert.Equal("0", Shown("lblCurrentScoreValue"));
-            Assert.Equal("72", Shown("lblLastScoreValue"));
-            Assert.Equal("Start", Shown("btnStart"));
+            Assert.Equal("72", Shown("lblCurrentScoreValue"));
+            Assert.Equal("72", IsolatedStorageSettings.ApplicationSettings["Last"]);
+            Assert.Equal("Calculate", Shown("btnStart"));
         }
 
         [Fact]
