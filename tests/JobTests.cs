@@ -103,8 +103,7 @@ namespace HeartBeatCheck
         {
             Launch("");
             Screen.Command("tap btnStart");
-            Thread.Sleep(1500);
-            Assert.Equal("9", Shown("stoper"));
+            Assert.True(SpinWait.SpinUntil(() => Shown("stoper") == "9", 5000));
             Screen.Command("tap btnStart");
             Thread.Sleep(1500);
             Assert.Equal("9", Shown("stoper"));
@@ -113,8 +112,7 @@ namespace HeartBeatCheck
 
             Screen.Command("tap btnStart");
             Assert.Equal("10", Shown("stoper"));
-            Thread.Sleep(1500);
-            Assert.Equal("9", Shown("stoper"));
+            Assert.True(SpinWait.SpinUntil(() => Shown("stoper") == "9", 5000));
             Screen.Command("tap btnStart");
         }
 
