@@ -155,7 +155,7 @@ namespace HeartBeatCheck
                 string Check = IsolatedStorageSettings.ApplicationSettings["Last"] as string;
                 // An empty stored string leaves LastPulse at 0, which the constructor shows as
                 // "n/a".
-                if (Check.Equals("") == false)LastPulse =Convert.ToInt32(IsolatedStorageSettings.ApplicationSettings["Last"] as string);
+                if (Check.Equals("") == false)LastPulse =Convert.ToInt32(Check);
             }
         }
 
