@@ -14,12 +14,12 @@ using Xunit;
 namespace HeartBeatCheck
 {
     // The app, its settings and the console are shared, so these run one at a time, each from a "Last" of its own.
-    public class JobTests
+    public class HeartBeatCheckTests
     {
         readonly StringWriter console = new StringWriter();
         App app;
 
-        public JobTests()
+        public HeartBeatCheckTests()
         {
             Console.SetOut(console);
         }
